@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses NPCBase unchanged.
+/// </summary>
+public class NPCFire : NPCBase {
+	
+}
