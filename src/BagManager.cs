@@ -277,7 +277,7 @@ public class BagManager : MonoBehaviour {
                     go.transform.localPosition = Vector3.zero;
                     go.GetComponent<UISprite>().spriteName = Arm.icon;
                     go.GetComponent<GetId> ().id = Arm.id;
-                    PlayerInfo._instance.UpdatePowerDefend(Arm.atk, Arm.atk);
+                    PlayerInfo._instance.UpdatePowerDefend(Arm.atk, Arm.def);
                     // Depth 36 draws equipped icons above bag items, which use depths 27 to 29.
                     go.GetComponent<UIWidget> ().depth = 36;
 

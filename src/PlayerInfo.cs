@@ -55,7 +55,7 @@ public class PlayerInfo : MonoBehaviour {
 		}
         if (GameObject.Find("BagManager") != null)
         {
-            UpdateMoney(coin);
+            UpdateMoney(0);
         }
         UpdateNextLevelExp();
         name = Datas._instance.GetNickName();//昵称

@@ -27,8 +27,8 @@ public class SoundManager : MonoBehaviour {
     {
         Application.Quit();
         Datas._instance.SaveCharacter();
-        // The bag is only saved when an object named "BagManger" exists in the scene.
-        if (GameObject.Find("BagManger"))
+        // The bag is only saved when an object named "BagManager" exists in the scene.
+        if (GameObject.Find("BagManager"))
         {
             BagManager._instance.Save();
         }
