@@ -229,7 +229,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField));
-                    if (serialized && !f.IsInitOnly && !f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
+                    if (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
         }
