@@ -25,6 +25,8 @@ namespace UnityEngine
             Time.deltaTime = 0;
             Time.frameCount = 0;
             Input.Reset();
+            UICamera.isOverUI = false;
+            UICamera.hoveredObject = null;
             Random.InitState(0);
             Directory.CreateDirectory(persistentDataPath);
             Application.persistentDataPath = persistentDataPath;
