@@ -49,11 +49,10 @@ namespace UnityEngine
             rotation = r;
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
+        /// <summary>Turns about the axis in the object's own space.</summary>
+        public void Rotate(Vector3 axis, float angle)
         {
-            Quaternion turn = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) localRotation = localRotation * turn;
-            else rotation = turn * rotation;
+            localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
