@@ -66,7 +66,7 @@ namespace UnityEngine
             if (load != null) SceneManager.Load(load);
             foreach (MonoBehaviour mb in Live().Where(m => !m.started))
             {
-                if (!Runs(mb) || mb.started) continue;
+                if (!Runs(mb)) continue;
                 mb.started = true;
                 mb.Call("Start");
             }
@@ -167,13 +167,13 @@ namespace UnityEngine
                     mb.Call("OnDestroy");
                 }
             }
-            go.transform.SetParent(null, true);
             foreach (Transform t in go.transform.Subtree().ToArray())
             {
                 t.gameObject.destroyed = true;
                 foreach (Component c in t.gameObject.components) c.destroyed = true;
                 objects.Remove(t.gameObject);
             }
+            go.transform.SetParent(null, true);
         }
 
         /// <summary>
