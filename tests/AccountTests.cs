@@ -33,14 +33,6 @@ public class AccountTests : SceneTest
 
     static T Hidden<T>(object o, string field) { return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
 
-    /// <summary>Steps until the pending scene becomes active and returns it.</summary>
-    static int Load()
-    {
-        int from = EngineHost.activeScene;
-        for (int i = 0; i < 200 && EngineHost.activeScene == from; i++) Step();
-        return EngineHost.activeScene;
-    }
-
     [Fact]
     public void RegisterFillsTheFirstFreeRecord()
     {

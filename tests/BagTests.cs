@@ -217,7 +217,6 @@ public class BagTests : SceneTest
         portal.SendMessage("OnTriggerEnter", t.info.GetComponent<BoxCollider>());
         Assert.Contains("\"money\":\"1234\"", Saved("users.txt"));
         Assert.Contains("<id>3</id>", Saved("Bag.xml"));
-        for (int i = 0; i < 200 && EngineHost.activeScene != 4; i++) Step();
-        Assert.Equal(4, EngineHost.activeScene);
+        Assert.Equal(4, Load());
     }
 }

@@ -93,12 +93,20 @@ public abstract class SceneTest : IDisposable
     /// <summary>Sound's first AudioSource, the music.</summary>
     protected static AudioSource Music { get { return Sound._instance.GetComponent<AudioSource>(); } }
 
+    /// <summary>Steps until the pending scene becomes active and returns it.</summary>
+    protected static int Load()
+    {
+        int from = EngineHost.activeScene;
+        for (int i = 0; i < 200 && EngineHost.activeScene == from; i++) Step();
+        return EngineHost.activeScene;
+    }
+
     /// <summary>Logs the shipped account in and steps through the loading screen into the town.</summary>
     protected static void LogIn()
     {
         Boot();
         Assert.True(Datas._instance.LonIn("test", "123456"));
-        for (int i = 0; i < 200 && EngineHost.activeScene != 3; i++) Step();
+        Load();
     }
 
     protected class Town

@@ -102,7 +102,6 @@ public class TaskTests : SceneTest
         Assert.False(dialogs.dialog.activeSelf);
         UICamera.isOverUI = true;
         Click(cam.WorldToScreenPoint(npc.transform.position));
-        UICamera.isOverUI = false;
         Assert.False(dialogs.dialog.activeSelf);
     }
 
