@@ -290,7 +290,9 @@ public class BagManager : MonoBehaviour {
                 else
                 {
                     // The item worn before goes back into the bag before it is replaced.
-                    AddItem(equipCell[i].transform.GetChild(0).GetComponent<GetId>().id);
+                    EquipArm old = equipdatas[equipCell[i].transform.GetChild(0).GetComponent<GetId>().id] as EquipArm;
+                    AddItem(old.id);
+                    PlayerInfo._instance.UpdatePowerDefend(Arm.atk - old.atk, Arm.def - old.def);
 
                     NGUITools.DestroyChildren(equipCell[i].transform);
                     GameObject go = NGUITools.AddChild(equipCell[i], itemPrefab_C);

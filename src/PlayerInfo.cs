@@ -187,6 +187,7 @@ public class PlayerInfo : MonoBehaviour {
 		this.totalMP = totalMP;
 		this.addPower = addPower;
 		this.totalPower = totalPower;
+		originPower = totalPower - addPower;
 		this.currentExp = currentExp;
 		this.nextLevelExp = nextLevelExp;
 		this.coin = coin;
@@ -208,7 +209,7 @@ public class PlayerInfo : MonoBehaviour {
 			currentHP = 0;
 			//死亡播放动画  停止走路
 			PlayerControl._instance.enabled = false;//停止走路
-			ContainerBottom._instance.SetExpSlider(currentHP,totalHP);
+			LeftTop._instance.SetHPSlider(currentHP,totalHP);
 			anim.SetTrigger("dead");
 			DeadBG._instance.Show();
 		}

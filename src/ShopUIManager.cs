@@ -70,7 +70,8 @@ public class ShopUIManager : MonoBehaviour {
 		if(PlayerInfo._instance.coin >= int.Parse(count.text)*equip.buy)
 		{
 			//添加物品
-			BagManager._instance.AddItem(equip.id);
+			for(int i = 0; i < int.Parse(count.text); i++)
+				BagManager._instance.AddItem(equip.id);
 			HideBuy ();
 			// A negative amount deducts the coins.
 			PlayerInfo._instance.UpdateMoney(-int.Parse(count.text)*equip.buy);

@@ -95,6 +95,7 @@ public class BagTests : SceneTest
         t.bag.AddItem(6);
         Wear(At(t, 1));
         Assert.Equal(6, Worn(t, 2));
+        Assert.Equal(new[] { 5f, 25f }, new[] { t.info.addPower, t.info.addDefend });
         Assert.Equal("2", At(t, 2).count.text);
         Assert.Null(At(t, 1));
     }
@@ -168,6 +169,7 @@ public class BagTests : SceneTest
         shop.ButtonYes();
         Assert.Equal(360, t.info.coin);
         Assert.Equal(5, At(t, 3).id);
+        Assert.Equal("2", At(t, 3).count.text);
         Assert.False(shop.buyBG.activeSelf);
         Assert.True(tips.buy.activeSelf);
         Step(60);

@@ -183,7 +183,9 @@ public class CombatTests : SceneTest
     {
         Town town = BuildTown();
         town.info.currentMP = 10;
+        ContainerBottom._instance.expSlider.value = 0.5f;
         town.info.TakeDamage(120);
+        Assert.Equal(new[] { 0f, 0.5f }, new[] { LeftTop._instance.sliderHP.value, ContainerBottom._instance.expSlider.value });
         Assert.False(town.control.enabled);
         Assert.True(town.anim.GetBool("dead"));
         Assert.True(DeadBG._instance.deadBG.activeSelf);
@@ -204,11 +206,15 @@ public class CombatTests : SceneTest
         Input.PressKey(KeyCode.M);
         Step();
         Assert.Equal(90, town.info.currentHP);
+        town.info.UpLevel();
         Make<SceneMain>().SendMessage("OnTriggerEnter", town.info.GetComponent<BoxCollider>());
         Assert.Equal("bbb", Music.clip.name);
         town.info.currentHP = 1;
+        town.info.originPower = 100; // as a newly entered town holds
         Datas._instance.InitCharacter();
-        Assert.Equal(90, town.info.currentHP);
+        Assert.Equal(300, town.info.currentHP);
+        town.info.UpLevel();
+        Assert.Equal(144, town.info.totalPower, 3);
         Step(200);
         Assert.False(town.info);
         Assert.Equal(3, EngineHost.activeScene);
