@@ -79,8 +79,13 @@ public class BagManager : MonoBehaviour {
     //物品模型
     public GameObject itemPrefab;
     private int index;
-    private void Start()
+    private IEnumerator Start()
     {
+        // On first launch the starting files are copied a frame or more later, so loading waits for them.
+        while (!File.Exists(persistent) || !File.Exists(persistent_C))
+        {
+            yield return null;
+        }
         xmlDoc = new XmlDocument();
         xmlDoc.Load(persistent);
         // FirstChild has to be the root element, so the file cannot start with an XML declaration.
@@ -364,7 +369,7 @@ public class BagManager : MonoBehaviour {
 
     IEnumerator RemoveData()
     {
-        WWW www = new WWW(path);
+        WWW www = new WWW(path.Contains("://") ? path : "file://" + path);
         yield return www;
         if (www.error == null)
         {
@@ -382,7 +387,7 @@ public class BagManager : MonoBehaviour {
     }
 	IEnumerator RemoveData_C()
 	{
-		WWW www = new WWW(path_C);
+		WWW www = new WWW(path_C.Contains("://") ? path_C : "file://" + path_C);
 		yield return www;
 		if (www.error == null)
 		{

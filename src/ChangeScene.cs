@@ -50,6 +50,8 @@ public class ChangeScene : MonoBehaviour
                 yield return new WaitForEndOfFrame();
             }
 
+            // Loading goes on between frames, so the loop waits a frame before reading progress again.
+            yield return new WaitForEndOfFrame();
         }
         
         // After loading reaches 0.9, the rest of the bar fills in 0.01 steps, one step per frame.

@@ -64,8 +64,9 @@ public class Datas : MonoBehaviour
 
     IEnumerator RemoveData()
     {
-        // WWW reads streamingAssets because it is not a plain file path on every platform.
-        WWW www = new WWW(fullPath);
+        // WWW reads streamingAssets because it is not a plain file path on every platform; where it
+        // is one (desktop, editor), WWW needs it as a file:// URL.
+        WWW www = new WWW(fullPath.Contains("://") ? fullPath : "file://" + fullPath);
         yield return www;
         if (www.error == null)
         {

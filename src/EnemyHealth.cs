@@ -35,6 +35,8 @@ public class EnemyHealth : MonoBehaviour
 	//伤害值的运算
 	public void TakeDamage (float damage)
 	{
+		// A dying enemy takes no more hits, so its death pays out once.
+		if (currentHP <= 0) return;
 		//损血
 		currentHP -= damage;
 		if (currentHP <= 0)
@@ -59,8 +61,8 @@ public class EnemyHealth : MonoBehaviour
 
 
     void OnDestroy() {
-        // Only the enemy with id 3 reveals the cube when it is removed.
-        if (id == 3) {
+        // Only the enemy with id 3 reveals the cube, and only when it was killed, not when its scene unloads.
+        if (id == 3 && currentHP <= 0) {
             cube.SetActive(true);
         }
     }

@@ -38,8 +38,9 @@ public class InitData : MonoBehaviour
     //将读取出来的数据保存到本地沙盒中
     IEnumerator RemoveData()
     {
-        // WWW is used because streamingAssetsPath cannot be read through File on every platform.
-        WWW www = new WWW(fullPath);
+        // WWW is used because streamingAssetsPath cannot be read through File on every platform;
+        // where it is a plain path (desktop, editor), WWW needs it as a file:// URL.
+        WWW www = new WWW(fullPath.Contains("://") ? fullPath : "file://" + fullPath);
 
         yield return www;
         // On error nothing is written, and the copy is tried again on the next launch because the

@@ -39,12 +39,12 @@ public class Item : UIDragDropItem
     protected override void OnDragDropRelease(GameObject surface)
     {
         base.OnDragDropRelease(surface);
-        if(surface.tag == "Cell")
+        if(surface != null && surface.tag == "Cell")
         {
             transform.SetParent(surface.transform);
             transform.localPosition = Vector3.zero;
         }
-        else if(surface.tag == "Item")
+        else if(surface != null && surface.tag == "Item")
         {
             // Dropping onto another item swaps the two items between their cells.
             Transform trans = surface.transform.parent;
@@ -55,7 +55,7 @@ public class Item : UIDragDropItem
         }
         else
         {
-            // Dropped anywhere else, the item goes back to its old cell.
+            // Dropped anywhere else, or over nothing, the item goes back to its old cell.
             transform.SetParent(oldCell);
             transform.localPosition = Vector3.zero;
         }

@@ -56,7 +56,7 @@ public class PlayerControl : MonoBehaviour {
 			Move ();
 			break;
 		}
-		// Move_A runs after the switch, so its Run flag is the one that stands for the frame.
+		// Move_A runs after the switch; at rest it clears the Run flag only when the keys are not moving the player.
 		Move_A ();
 		Dialog ();
 		NormalAttack ();
@@ -172,7 +172,7 @@ public class PlayerControl : MonoBehaviour {
 			transform.position += new Vector3 (vec.x, 0, vec.y) * Time.deltaTime * speed;//移动
 			
 			anim.SetBool("Run",true);
-		}else
+		}else if (playerState != PlayerState.MOVE)
 		{
 			anim.SetBool("Run",false);
 		}

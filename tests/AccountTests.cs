@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -94,10 +95,11 @@ public class AccountTests : SceneTest
     public void LoadingScreenFillsFrameByFrameAndHidesBeforeTheSceneActivates()
     {
         InterludeManager im = Boot();
-        ChangeScene._instance.ChangedScene(2);
+        Assert.True(Task.Run(() => ChangeScene._instance.ChangedScene(2)).Wait(2000), "the loading screen froze");
         Assert.True(im.paneLMask.activeSelf);
         Assert.Contains(im.tip.text, Hidden<string[]>(im, "tips"));
         Assert.Contains(im.image.sprite, im.icons);
+        Step();
         float last = 0;
         while (im.slider.value < 1)
         {

@@ -136,6 +136,12 @@ public class BagTests : SceneTest
         UICamera.hoveredObject = t.equipCells[3];
         sword.SendMessage("OnDragEnd");
         Assert.Equal(t.cells[1].transform, sword.transform.parent);
+
+        sword.SendMessage("OnDragStart");
+        UICamera.hoveredObject = null;
+        sword.SendMessage("OnDragEnd");
+        Assert.Equal(new[] { 27, 28 }, new[] { sword.icon.depth, sword.count.depth });
+        Assert.Equal(t.cells[1].transform, sword.transform.parent);
     }
 
     [Fact]

@@ -166,6 +166,7 @@ public class CombatTests : SceneTest
         Assert.Equal(("-50", Color.red), (hit.text, hit.color));
         info.currentExp = 100;
         enemy.TakeDamage(150);
+        enemy.TakeDamage(50);
         Assert.True(enemy.GetComponent<Animator>().GetBool("dead"));
         Assert.Equal(new[] { 2, 140, 320, 300, 300, 200, 200, 120, 12 }, new[] { info.level, info.currentExp, info.nextLevelExp,
             info.totalHP, info.currentHP, info.totalMP, info.currentMP, info.totalPower, info.totalDefend }.Select(v => (int)v));

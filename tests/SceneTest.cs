@@ -171,7 +171,7 @@ public abstract class SceneTest : IDisposable
         town.control.skillImage = new[] { Make<UISprite>(), Make<UISprite>(), Make<UISprite>() };
         Fill(town.info, town.control);
         player.SetActive(true);
-        Step();
+        Step(2);
         return town;
     }
 }

@@ -139,6 +139,7 @@ public class ViewTests : SceneTest
     public void FirstRunCopiesTheShippedStats()
     {
         Make<InitData>();
+        Step();
         Assert.Equal(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Message.txt")), File.ReadAllText(Saved));
     }
 

@@ -170,8 +170,8 @@ namespace UnityEngine
             if (enabled && gameObject.activeInHierarchy) Call("OnEnable");
         }
 
-        /// <summary>Finds the message by name on the most derived class first, private ones included.</summary>
-        internal void Call(string methodName, object value = null)
+        /// <summary>Finds the message by name on the most derived class first, private ones included, and returns its result.</summary>
+        internal object Call(string methodName, object value = null)
         {
             Type type = GetType();
             if (!messages.TryGetValue((type, methodName), out MethodInfo method))
@@ -181,14 +181,15 @@ namespace UnityEngine
                         .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length <= 1);
                 messages[(type, methodName)] = method;
             }
-            if (method == null) return;
+            if (method == null) return null;
             try
             {
-                method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
+                return method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
         }
     }

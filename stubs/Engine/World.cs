@@ -68,7 +68,7 @@ namespace UnityEngine
             {
                 if (!Runs(mb)) continue;
                 mb.started = true;
-                mb.Call("Start");
+                if (mb.Call("Start") is IEnumerator routine) StartRoutine(mb, routine);
             }
             foreach (MonoBehaviour mb in Live()) if (Runs(mb) && mb.started) mb.Call("Update");
             RunRoutines(false);
