@@ -92,10 +92,10 @@ public class AccountTests : SceneTest
     }
 
     [Fact]
-    public void LoadingScreenFillsFrameByFrameAndHidesBeforeTheSceneActivates()
+    public async Task LoadingScreenFillsFrameByFrameAndHidesBeforeTheSceneActivates()
     {
         InterludeManager im = Boot();
-        Assert.True(Task.Run(() => ChangeScene._instance.ChangedScene(2)).Wait(2000), "the loading screen froze");
+        await Task.Run(() => ChangeScene._instance.ChangedScene(2)).WaitAsync(TimeSpan.FromSeconds(2));
         Assert.True(im.paneLMask.activeSelf);
         Assert.Contains(im.tip.text, Hidden<string[]>(im, "tips"));
         Assert.Contains(im.image.sprite, im.icons);
