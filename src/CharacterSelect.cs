@@ -34,7 +34,7 @@ public class CharacterSelect : MonoBehaviour {
         for (int i = 0; i < players.Length; i++) {
             // Every character is spawned once and then only shown or hidden. pos needs one entry
             // per prefab.
-            players[i] = Instantiate(playerPrefabs[i], pos[i].position, pos[i].rotation) as GameObject;
+            players[i] = Instantiate(playerPrefabs[i], pos[i].position, pos[i].rotation);
         }
         UpdataCharacterShow();
 	}

@@ -7,7 +7,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 	/// <summary>
 	/// The first enum value is the default, so a new enemy starts by wandering.
 	/// </summary>
-	private Enemy.Station enemyStation;
+	private Station enemyStation;
 
 	public int attack;
 	public float speed = 5; //移動速度
@@ -45,13 +45,13 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 	
 	void Update () {
 		switch (enemyStation) {
-		case Enemy.Station.WONDER:
+		case Station.WONDER:
 			Wonder();
 			break;
-		case Enemy.Station.CATCH:
+		case Station.CATCH:
 			Catch();
 			break;
-		case Enemy.Station.ATTACK:
+		case Station.ATTACK:
 			Attack();
 			break;
 		}
@@ -101,7 +101,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 			// Starting the timer at the full interval makes the first bite land on the next
 			// in-range frame.
 			biteTimer = biteRata;         //每次攻擊時間
-			enemyStation = Enemy.Station.ATTACK;
+			enemyStation = Station.ATTACK;
 		}
 		// Catch and Attack need player to be set, which only happens in OnTriggerEnter.
 		SetTargetPositionAndLook(2);
@@ -110,7 +110,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 		// Once the player is dead, the enemy picks a new point near its spawn and wanders again.
 		if (PlayerInfo._instance.currentHP <= 0) {
 			SetTargetPositionAndLook(1);
-			enemyStation = Enemy.Station.WONDER;
+			enemyStation = Station.WONDER;
 		} else if (Vector3.Distance(transform.position, player.position) <= atkDistance) {
 			biteTimer += Time.deltaTime;
 			if (biteTimer > biteRata) {
@@ -125,7 +125,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 			SetTargetPositionAndLook(2);
 		} else {
             //回到原狀態
-			enemyStation = Enemy.Station.CATCH;
+			enemyStation = Station.CATCH;
 			anim.SetBool("walk", true);
 		}
 	}
@@ -137,7 +137,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "Player") {
-			enemyStation = Enemy.Station.CATCH;
+			enemyStation = Station.CATCH;
 			player = other.transform;
 		}
 	}
@@ -146,7 +146,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 		if (other.tag == "Player") {
 			SetTargetPositionAndLook(1);
 			player = null;
-			enemyStation = Enemy.Station.WONDER;
+			enemyStation = Station.WONDER;
 		}
 	}
 }

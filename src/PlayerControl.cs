@@ -244,7 +244,7 @@ public class PlayerControl : MonoBehaviour {
 			Instantiate(skillEffect1,effectPos1.position,effectPos1.rotation);
 			break;
 		case 3:
-			GameObject effect = Instantiate(sphere,pos.position,Quaternion.identity)as GameObject;
+			GameObject effect = Instantiate(sphere,pos.position,Quaternion.identity);
 			Destroy(effect,0.5f);
 			break;
 		}
@@ -312,7 +312,7 @@ public class PlayerControl : MonoBehaviour {
 			if(PlayerInfo._instance.currentMP > SkillLoadData._instance.GetData(2).cost)
 			{
 				// The effect is parented to effectPos2 so it follows the player.
-				GameObject obj = Instantiate(skillEffect2,effectPos2.position,Quaternion.identity)as GameObject;
+				GameObject obj = Instantiate(skillEffect2,effectPos2.position,Quaternion.identity);
 				//将粒子特效设置为effectPos2的子对像
 				obj.transform.SetParent(effectPos2);
 				Sound._instance.PlayEffect("skill2");
