@@ -27,9 +27,9 @@ public class InterludeManager : MonoBehaviour {
     public void Show()
     {
         paneLMask.SetActive(true);
-        // Random.Range with ints leaves out the upper bound, so the index is 0 to 3. Both tips and
-        // icons need at least four entries.
-        tip.text = tips[Random.Range(0, 4)];
+        // Random.Range with ints leaves out the upper bound, so the index is 0 to 3, and icons
+        // needs at least four entries.
+        tip.text = tips[Random.Range(0, tips.Length)];
         image.sprite = icons[Random.Range(0, 4)];
     }
 

@@ -51,7 +51,7 @@ public class PlayerInfo : MonoBehaviour {
 		{
 			print ("显示故事背景");
 			obg.SetActive(true);
-			backStory = 0 + string.Empty;
+			backStory = "0";
 		}
         if (GameObject.Find("BagManager") != null)
         {
@@ -95,7 +95,7 @@ public class PlayerInfo : MonoBehaviour {
 			currentExp -= nextLevelExp;//升级後滿了则歸零
 		}
 		// The threshold is level × 160, so 160 at level 1 and 320 at level 2.
-		nextLevelExp = level*200*0.8f;		
+		nextLevelExp = level*fixedExp*0.8f;		
 		//更新经验值 0.8是一个提高升级难度的系数
 		ContainerBottom._instance.SetExpSlider(currentExp,nextLevelExp);
 	}
