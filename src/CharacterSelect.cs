@@ -36,7 +36,7 @@ public class CharacterSelect : MonoBehaviour {
             // per prefab.
             players[i] = Instantiate(playerPrefabs[i], pos[i].position, pos[i].rotation);
         }
-        UpdataCharacterShow();
+        UpdateCharacterShow();
 	}
 
     // Update is called once per frame
@@ -53,7 +53,7 @@ public class CharacterSelect : MonoBehaviour {
     }
 
     // 角色显示跟新
-    public void UpdataCharacterShow() {
+    public void UpdateCharacterShow() {
         // The chosen character is activated first, then all others are hidden.
         players[indexs].SetActive(true);
         ta[indexs].SetActive(true);
@@ -70,7 +70,7 @@ public class CharacterSelect : MonoBehaviour {
         indexs++;
         // Wraps forward, e.g. with 3 characters 2 -> 0.
         indexs %= length;
-        UpdataCharacterShow();
+        UpdateCharacterShow();
     }
 
     // 上一个角色
@@ -80,7 +80,7 @@ public class CharacterSelect : MonoBehaviour {
         if (indexs == -1) {
             indexs = length - 1;
         }
-        UpdataCharacterShow();
+        UpdateCharacterShow();
     }
 
     // 开始游戏按钮

@@ -107,7 +107,7 @@ public class Datas : MonoBehaviour
     /// <param name="name"></param>
     /// <param name="pass"></param>
     /// <returns></returns>
-    public bool LonIn(string name, string pass)
+    public bool LogIn(string name, string pass)
     {
         // An empty name or password returns false without reading the file.
         if (string.IsNullOrEmpty(name) == false && string.IsNullOrEmpty(pass) == false)

@@ -16,7 +16,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 	public float atkDistance = 1; //攻擊距離
 
 	private float biteTimer;  //攻擊計時器
-	private float biteRata = 2; //攻擊間隔時間
+	private float biteRate = 2; //攻擊間隔時間
 
 
 	private Animator anim;
@@ -100,7 +100,7 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 		else {
 			// Starting the timer at the full interval makes the first bite land on the next
 			// in-range frame.
-			biteTimer = biteRata;         //每次攻擊時間
+			biteTimer = biteRate;         //每次攻擊時間
 			enemyStation = Station.ATTACK;
 		}
 		// Catch and Attack need player to be set, which only happens in OnTriggerEnter.
@@ -113,13 +113,13 @@ public class Enemy : MonoBehaviour { //敵人隨機移動
 			enemyStation = Station.WONDER;
 		} else if (Vector3.Distance(transform.position, player.position) <= atkDistance) {
 			biteTimer += Time.deltaTime;
-			if (biteTimer > biteRata) {
+			if (biteTimer > biteRate) {
                 //怪物攻擊動畫與攻擊方式
 				anim.SetTrigger("Attack");
 				anim.SetBool("walk", false);
 				// Subtracting the interval keeps the leftover time, so bites stay on a steady
 				// 2-second rhythm.
-				biteTimer -= biteRata;
+				biteTimer -= biteRate;
 				PlayerInfo._instance.TakeDamage(attack); //玩家被攻擊
 			}
 			SetTargetPositionAndLook(2);

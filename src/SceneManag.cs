@@ -34,8 +34,8 @@ public class SceneManag : MonoBehaviour {
     /// </summary>
     public void LogIn()
     {
-        // On success LonIn starts the scene change itself; this method only sets the message.
-        if (Datas._instance.LonIn(account.value, passWord.value))
+        // On success Datas.LogIn starts the scene change itself; this method only sets the message.
+        if (Datas._instance.LogIn(account.value, passWord.value))
         {
             logInTip.text = "登录成功！正在加载场景......";
         }

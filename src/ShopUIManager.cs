@@ -75,7 +75,7 @@ public class ShopUIManager : MonoBehaviour {
 			HideBuy ();
 			// A negative amount deducts the coins.
 			PlayerInfo._instance.UpdateMoney(-int.Parse(count.text)*equip.buy);
-			TipsManager._instance.ShowBu();
+			TipsManager._instance.ShowBuy();
 		}else
 		{
 			TipsManager._instance.ShowCoinTip();

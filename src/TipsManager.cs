@@ -36,14 +36,14 @@ public class TipsManager : MonoBehaviour
         switch (eq.type)
         {
             case 0:
-                EquipArm another = eq as EquipArm;
-                sprite.spriteName = another.icon;
-                name.text = another.name;
-                des.text = another.des;
-                atk.text = another.atk.ToString();
-                def.text = another.def.ToString();
+                EquipArm equipArm = eq as EquipArm;
+                sprite.spriteName = equipArm.icon;
+                name.text = equipArm.name;
+                des.text = equipArm.des;
+                atk.text = equipArm.atk.ToString();
+                def.text = equipArm.def.ToString();
                 // part is kept for callers; it is not read in this class.
-                part = another.itemPartpart;
+                part = equipArm.itemPartpart;
                 break;
             case 1://主动技能
                 break;
@@ -74,13 +74,13 @@ public class TipsManager : MonoBehaviour
     public void ShowCoinTip()
     {
         coinTip.SetActive(true);
-        StartCoroutine(HideT());
+        StartCoroutine(HideTips());
     }
 
-    public void ShowBu()
+    public void ShowBuy()
     {
         buy.SetActive(true);
-        StartCoroutine(HideT());
+        StartCoroutine(HideTips());
     }
 
     IEnumerator Wear()
@@ -92,7 +92,7 @@ public class TipsManager : MonoBehaviour
     /// <summary>
     /// Shared by the coin and buy popups, so both hide after one second.
     /// </summary>
-    IEnumerator HideT()
+    IEnumerator HideTips()
     {
         yield return new WaitForSeconds(1f);
         coinTip.SetActive(false);

@@ -40,7 +40,7 @@ public class AccountTests : SceneTest
         Boot();
         Assert.Equal("注册成功！", Register(Screen(), "new", "pw", "pw"));
         Assert.Equal(new[] { "test", "new", "-1", "-1" }, Names());
-        Assert.True(Datas._instance.LonIn("new", "pw"));
+        Assert.True(Datas._instance.LogIn("new", "pw"));
     }
 
     [Fact]
@@ -127,7 +127,7 @@ public class AccountTests : SceneTest
         File.WriteAllText(saved, "[]");
         Boot();
         Assert.Equal("[]", File.ReadAllText(saved));
-        Assert.False(Datas._instance.LonIn("test", "123456"));
+        Assert.False(Datas._instance.LogIn("test", "123456"));
     }
 
     [Fact]
@@ -194,7 +194,7 @@ public class AccountTests : SceneTest
     {
         Boot();
         Datas._instance.Register("new", "pw", "pw");
-        Datas._instance.LonIn("new", "pw");
+        Datas._instance.LogIn("new", "pw");
         Assert.Equal(2, Load());
         CharacterSelect c = Characters();
         c.StartButton();

@@ -105,7 +105,7 @@ public abstract class SceneTest : IDisposable
     protected static void LogIn()
     {
         Boot();
-        Assert.True(Datas._instance.LonIn("test", "123456"));
+        Assert.True(Datas._instance.LogIn("test", "123456"));
         Load();
     }
 
