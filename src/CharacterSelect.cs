@@ -107,7 +107,7 @@ public class CharacterSelect : MonoBehaviour {
 
     // 名字的随机按钮
     public void RandomName() {
-        // The upper bound is exclusive for ints, so 0..7 covers the eight names.
+        // The upper bound is exclusive for ints, so every name can be picked.
         nickNames.value = names[Random.Range(0, names.Length)];
     }
 }

@@ -70,7 +70,7 @@ public class ShopUIManager : MonoBehaviour {
 		if(PlayerInfo._instance.coin >= int.Parse(count.text)*equip.buy)
 		{
 			//添加物品
-			for(int i = 0; i < int.Parse(count.text); i++)
+			for(int i = int.Parse(count.text); i > 0; i--)
 				BagManager._instance.AddItem(equip.id);
 			HideBuy ();
 			// A negative amount deducts the coins.
